@@ -60,8 +60,9 @@ public class SceneManager : MonoBehaviour,StartApp.StartAppWrapper.AdEventListen
 		"Karciğar",
 		"Acem Aşiran",
 		"Buselik",
-		"Saba",
-		"Nikriz"};
+		"Sultani Yegah",
+		"Nikriz",
+		"Saba"};
 	
 	private Dictionary<string,int> dicMakam = new Dictionary<string, int>();
 	public UIToggle musicTogleBut;
