@@ -33,6 +33,11 @@ namespace UnityEngine {
 			return go;
 		}
 
+		/// <summary>Finds an object by name or path, an active one first, else an inactive one.</summary>
+		public static GameObject FindAny(string name) {
+			return GameObject.Find(name) ?? All().FirstOrDefault(go => go.transform.Named(name));
+		}
+
 		internal static IEnumerable<GameObject> All() {
 			foreach (GameObject root in roots.ToList()) {
 				foreach (GameObject go in Tree(root)) yield return go;

@@ -124,10 +124,7 @@ namespace UnityEngine {
 
 		// A name finds an active object anywhere; a path with '/' goes down from a root.
 		public static GameObject Find(string name) {
-			foreach (GameObject go in Engine.All()) {
-				if (go.activeInHierarchy && (go.name == name || go.transform.path == name || go.transform.path == "/" + name)) return go;
-			}
-			return null;
+			return Engine.All().FirstOrDefault(go => go.activeInHierarchy && go.transform.Named(name));
 		}
 
 		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
@@ -249,6 +246,7 @@ namespace UnityEngine {
 		}
 
 		internal string path { get { return (mParent == null ? "" : mParent.path) + "/" + name; } }
+		internal bool Named(string nameOrPath) { return name == nameOrPath || path.EndsWith("/" + nameOrPath); }
 		public Vector3 lossyScale { get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); } }
 
 		public Vector3 position {
