@@ -202,7 +202,7 @@ public static class Commands
 		Camera cam = root.gameObject.GetComponentInChildren<Camera> () ?? Camera.main;
 		Console.WriteLine ("{0}{1} at {2} screen {3}", name, go.activeInHierarchy ? "" : " (inactive)", go.transform.position,
 			cam == null ? "-" : cam.WorldToScreenPoint (go.transform.position).ToString ());
-		Console.WriteLine ("  children: " + string.Join (", ", go.transform.Cast<Transform> ().Select (t => t.name)));
+		Console.WriteLine ("  children: " + string.Join (", ", go.transform.Cast<Transform> ().Select (t => t.name + (t.gameObject.activeSelf ? "" : " (inactive)"))));
 		foreach (Component c in go.GetComponents<Component> ()) {
 			Console.WriteLine ("  {0}: {1}", c.GetType ().Name, string.Join (", ", Values (c)));
 		}
