@@ -200,8 +200,9 @@ public static class Commands
 			root = root.parent;
 		}
 		Camera cam = root.gameObject.GetComponentInChildren<Camera> () ?? Camera.main;
+		Vector3 screen = cam == null ? Vector3.zero : cam.WorldToScreenPoint (go.transform.position);
 		Console.WriteLine ("{0}{1} at {2} screen {3}", name, go.activeInHierarchy ? "" : " (inactive)", go.transform.position,
-			cam == null ? "-" : cam.WorldToScreenPoint (go.transform.position).ToString ());
+			screen.z > 0 ? screen.ToString () : "-");
 		Console.WriteLine ("  children: " + string.Join (", ", go.transform.Cast<Transform> ().Select (t => t.name + (t.gameObject.activeSelf ? "" : " (inactive)"))));
 		foreach (Component c in go.GetComponents<Component> ()) {
 			Console.WriteLine ("  {0}: {1}", c.GetType ().Name, string.Join (", ", Values (c)));

@@ -117,7 +117,7 @@ public class JobTests : GameTest
 		Run ("click startButton", "wait 4", "click InfoClose", "wait 1", "key escape", "wait 2", "click startButton", "wait 4");
 		Assert.True (Commands.Find ("InfoMenu").activeInHierarchy);
 		Run ("set DontShowAgain true", "click InfoClose", "wait 1", "key escape", "wait 2", "click startButton", "wait 4");
-		Assert.Equal (1, PlayerPrefs.GetInt ("infomenu"));
+		Assert.Equal (1, PlayerPrefs.GetInt ("infomenu", 0));
 		Assert.False (Commands.Find ("InfoDialog").activeSelf);
 		Assert.Equal (States.Playing, SceneManager.state);
 		Run ("click MenuButton", "click MenuInfo");
@@ -255,6 +255,7 @@ public class JobTests : GameTest
 		Assert.Contains ("Upload Started video id:1", share);
 		Assert.Contains ("Upload Complete id:1", share);
 		Assert.Contains ("[everyplay] PlayLastRecording", Run ("click RecordPlay"));
+		Assert.Contains ("[everyplay] Show", Run ("click Everyplay"));
 		Run ("touch 400 300");
 		Assert.Equal (30, Get<ParticleSystem> ("Particles").particleCount);
 		Run ("click Record");

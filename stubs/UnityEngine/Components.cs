@@ -84,12 +84,9 @@ namespace UnityEngine {
 		}
 	}
 
-	public class AudioClip : Object { }
-
 	public class AudioSource : Behaviour {
 		public float pitch = 1f;
 		public float volume = 1f;
-		public AudioClip clip;
 		public bool isPlaying;
 
 		int index { get { return Array.IndexOf(GetComponents<AudioSource>(), this); } }

@@ -95,7 +95,6 @@ namespace UnityEngine {
 		/// <summary>Runs one frame of 1/60 s: Start, FixedUpdate steps of 0.02 s, Update, Invoke and coroutines, LateUpdate.</summary>
 		public static void Frame() {
 			float dt = 1f / 60f;
-			Time.frameCount++;
 			Time.time += dt;
 			foreach (MonoBehaviour mb in Running()) {
 				if (!mb.started && Live(mb)) {
@@ -176,7 +175,6 @@ namespace UnityEngine {
 		public static float time;
 		public static float deltaTime = 1f / 60f;
 		public static float fixedDeltaTime = 0.02f;
-		public static int frameCount;
 	}
 
 	public static class Screen {

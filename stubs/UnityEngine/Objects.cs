@@ -74,7 +74,6 @@ namespace UnityEngine {
 			components.Add(transform);
 			Engine.AddRoot(this);
 		}
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
@@ -127,22 +126,11 @@ namespace UnityEngine {
 			return Engine.All().FirstOrDefault(go => go.activeInHierarchy && go.transform.Named(name));
 		}
 
-		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
 		public void SendMessage(string method, object value, SendMessageOptions options) {
-			bool received = false;
-			foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>()) {
-				received |= Engine.Call(mb, method, value);
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver) {
-				Debug.LogError("SendMessage " + method + " has no receiver on " + name);
-			}
+			foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>()) Engine.Call(mb, method, value);
 		}
 
-		public void BroadcastMessage(string method) { BroadcastMessage(method, null, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string method, SendMessageOptions options) { BroadcastMessage(method, null, options); }
-		public void BroadcastMessage(string method, object value) { BroadcastMessage(method, value, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string method, object value, SendMessageOptions options) {
 			foreach (MonoBehaviour mb in Engine.Behaviours(this)) Engine.Call(mb, method, value);
 		}
@@ -182,7 +170,6 @@ namespace UnityEngine {
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public void SendMessage(string method, object value, SendMessageOptions options) { owner.SendMessage(method, value, options); }
 		public void BroadcastMessage(string method, SendMessageOptions options) { owner.BroadcastMessage(method, options); }
 		public void BroadcastMessage(string method, object value, SendMessageOptions options) { owner.BroadcastMessage(method, value, options); }
 	}
@@ -287,7 +274,6 @@ namespace UnityEngine {
 			}
 			return t;
 		}
-		public Transform Find(string name) { return FindChild(name); }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 }

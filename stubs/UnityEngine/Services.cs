@@ -13,12 +13,9 @@ namespace UnityEngine {
 		public static SortedDictionary<string, object> entries = new SortedDictionary<string, object>();
 
 		public static int GetInt(string key, int defaultValue) { return entries.ContainsKey(key) ? (int)entries[key] : defaultValue; }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static float GetFloat(string key, float defaultValue) { return entries.ContainsKey(key) ? (float)entries[key] : defaultValue; }
-		public static string GetString(string key, string defaultValue) { return entries.ContainsKey(key) ? (string)entries[key] : defaultValue; }
 		public static void SetInt(string key, int value) { entries[key] = value; }
 		public static void SetFloat(string key, float value) { entries[key] = value; }
-		public static void SetString(string key, string value) { entries[key] = value; }
 		public static bool HasKey(string key) { return entries.ContainsKey(key); }
 		public static void Save() { }
 	}
@@ -30,7 +27,7 @@ namespace UnityEngine {
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 	}
 
-	public enum RuntimePlatform { Android, OSXEditor, WindowsEditor, IPhonePlayer }
+	public enum RuntimePlatform { Android, OSXEditor }
 
 	public static class Application {
 		public static RuntimePlatform platform = RuntimePlatform.Android;
@@ -103,10 +100,8 @@ namespace UnityEngine {
 
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 
-		string Print(string method, object[] args) {
-			string line = string.Format("[android] {0}.{1}({2})", className, method, string.Join(", ", args.Select(a => Convert.ToString(a, System.Globalization.CultureInfo.InvariantCulture))));
-			Console.WriteLine(line);
-			return line;
+		void Print(string method, object[] args) {
+			Console.WriteLine("[android] {0}.{1}({2})", className, method, string.Join(", ", args.Select(a => Convert.ToString(a, System.Globalization.CultureInfo.InvariantCulture))));
 		}
 
 		public void Call(string method, params object[] args) { Print(method, args); }
