@@ -189,6 +189,19 @@ public class JobTests : GameTest
 		Assert.Equal (Color.white, Marker (49).GetComponent<SpriteRenderer> ().color);
 	}
 
+	[Fact]
+	public void DismissingTheMaqamListChangesNothing ()
+	{
+		Play ();
+		Run ("click MenuButton", "click MenuSettings", "click Makam", "click Saba", "click Makam");
+		Assert.Equal (new Color (1f, 0.78431374f, 0.58823529f), Get<UISprite> ("Grid/Saba").color);
+		Run ("key escape");
+		Assert.False (Commands.Find ("MakamList").activeSelf);
+		Assert.True (Commands.Find ("Settings").activeSelf);
+		Assert.Equal (Sap.instance.renkler.pestiz, Marker (21).GetComponent<SpriteRenderer> ().color);
+		Assert.Equal (Color.white, Marker (48).GetComponent<SpriteRenderer> ().color);
+	}
+
 	[Theory]
 	[InlineData (false)]
 	[InlineData (true)]
