@@ -93,9 +93,7 @@ public static class Scene
 		Social social = Obj ("Social", startMenu).AddComponent<Social> ();
 		string[,] socialButtons = { {"FacebookShare", "fbShare"}, {"Tweet", "tweet"}, {"Share", "share"}, {"Rate", "rate"},
 			{"FacebookPage", "fbpage"}, {"OtherApps", "other"}, {"TutorialVideo", "openTutVideo"} };
-		for (int i = 0; i < socialButtons.GetLength (0); i++) {
-			Button (socialButtons [i, 0], social.gameObject, social, socialButtons [i, 1]);
-		}
+		Buttons (social.gameObject, social, socialButtons);
 
 		// The main menu's buttons fan out of the container; their colliders are named with "Menu".
 		GameObject mainMenuObject = Obj ("MainMenu", ui, 0, 0, 0, false);
@@ -123,9 +121,7 @@ public static class Scene
 		menu1.transpozeLabel = Obj ("TransposeValue", menu1.transpozeMenu.gameObject).AddComponent<UILabel> ();
 		string[,] settingsButtons = { {"Acord", "goAcord"}, {"Makam", "makam"}, {"Transpose", "transpoz"}, {"Position", "changePosition"},
 			{"NoteSpacing", "changeNotePos"}, {"OpenString", "changeBostelPos"}, {"SettingsBack", "back"} };
-		for (int i = 0; i < settingsButtons.GetLength (0); i++) {
-			Button (settingsButtons [i, 0], settings, menu1, settingsButtons [i, 1]);
-		}
+		Buttons (settings, menu1, settingsButtons);
 		Button ("TransposeUp", menu1.transpozeMenu.gameObject, menu1, "positiveTranspoze");
 		Button ("TransposeDown", menu1.transpozeMenu.gameObject, menu1, "negativeTranspose");
 		Slider ("Slider-Nota", menu1.notaDifMenu.gameObject, 0.3f);
@@ -161,9 +157,7 @@ public static class Scene
 		dersler.sheetBut = Button ("Sheet", derslerObject, dersler, "showSheet").gameObject;
 		string[,] derslerButtons = { {"Works", "openDerslerList"}, {"Examples", "openExamplesList"}, {"TestSong", "test"}, {"NextPart", "nextPart"},
 			{"PrevPart", "prePart"}, {"DerslerBack", "back"}, {"DerslerInfo", "showInfoForced"} };
-		for (int i = 0; i < derslerButtons.GetLength (0); i++) {
-			Button (derslerButtons [i, 0], derslerObject, dersler, derslerButtons [i, 1]);
-		}
+		Buttons (derslerObject, dersler, derslerButtons);
 
 		GameObject list = Obj ("DerslerList", ui);
 		DerslerMenu derslerMenu = list.AddComponent<DerslerMenu> ();
@@ -267,6 +261,13 @@ public static class Scene
 		UIButton button = go.AddComponent<UIButton> ();
 		button.onClick.Add (new EventDelegate (target, method));
 		return button;
+	}
+
+	static void Buttons (GameObject parent, MonoBehaviour target, string[,] namesAndMethods)
+	{
+		for (int i = 0; i < namesAndMethods.GetLength (0); i++) {
+			Button (namesAndMethods [i, 0], parent, target, namesAndMethods [i, 1]);
+		}
 	}
 
 	static void Slider (string name, GameObject parent, float defaultValue)
