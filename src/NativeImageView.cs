@@ -23,7 +23,9 @@ public class NativeImageView {
 	}
 
 	public static void openImage(string url, string name) {
-		plugin.Call ("openImage", url, name);
+		if (plugin != null) {
+			plugin.Call ("openImage", url, name);
+		}
 	}
 	
 }

@@ -249,13 +249,14 @@ public class SceneManager : MonoBehaviour,StartApp.StartAppWrapper.AdEventListen
 		PlayerPrefs.SetInt("musicIsOn",musicTogleBut.value==true?0:1);
 		
 		if(musicTogleBut.value==true){
-			GoKitLite.instance.customAction(transform,1f,(trans,t)=>{
+			sceneMusicTween = GoKitLite.instance.customAction(transform,1f,(trans,t)=>{
 				audio.volume = 1f-t;
 			},0,GoKitLiteEasing.Linear.EaseNone).setCompletionHandler((t)=>{
 				audio.Stop();
-			});
+			}).getId();
 		}
 		else{
+			GoKitLite.instance.stopTween(sceneMusicTween,false);
 			audio.volume = 1f;
 			audio.Play();			
 		}

@@ -186,6 +186,7 @@ public class JobTests : GameTest
 		Assert.Equal (Color.white, Marker (48).GetComponent<SpriteRenderer> ().color);
 		Run ("click Makam", "click All");
 		Assert.Equal (r.yeden, Marker (48).GetComponent<SpriteRenderer> ().color);
+		Assert.Equal (r.yeden, Marker (35).GetComponent<SpriteRenderer> ().color);
 		Assert.Equal (Color.white, Marker (49).GetComponent<SpriteRenderer> ().color);
 	}
 
