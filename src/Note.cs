@@ -100,8 +100,7 @@ public class Note : MonoBehaviour
                 komaPos += (tell + 5) * 22;
             }
 
-            Vector3 pos3;
-            pos3 = new Vector3(); 
+            Vector3 pos3 = new Vector3();
             pos3.y = strPos[strIndex];
             pos3.x += komaPos * komadx;
             pos3.z = -.15f;
@@ -125,10 +124,10 @@ public class Note : MonoBehaviour
             GoKitLite.instance.stopTween(hitTweenId1, false);
 
             // Grows to twice the resting scale in 0.08 s, then returns in 0.08 s.
-            Vector3 hitScale = defauldScale * 2f;
+            Vector3 hitScale = defaultScale * 2f;
             GoKitLite.Tween t = GoKitLite.instance.scaleTo(transform, .080f, hitScale, 0f, GoKitLiteEasing.Linear.EaseNone, false);
             hitTweenId0 = t.getId();
-            hitTweenId1 = t.next(.080f, defauldScale, 0f, GoKitLiteEasing.Linear.EaseNone, false).getId();
+            hitTweenId1 = t.next(.080f, defaultScale, 0f, GoKitLiteEasing.Linear.EaseNone, false).getId();
         }
     }
 
@@ -181,7 +180,7 @@ public class Note : MonoBehaviour
             spriteHeader.gameObject.SetActive(false);
         }
         // Sprite branches keep the current scale. hit pulses around whatever is captured here.
-        defauldScale = transform.localScale;
+        defaultScale = transform.localScale;
     }
 
     void setSpriteHeader(int index)
@@ -191,7 +190,7 @@ public class Note : MonoBehaviour
         spriteHeader.sprite = sprites[index];
     }
 
-    Vector3 defauldScale;
+    Vector3 defaultScale;
 
     bool isInMakam = false;
     public void startSetMakam()
@@ -305,8 +304,7 @@ public class Note : MonoBehaviour
     /// </summary>
     public static float pitchCal(int koma)
     {
-        float su20komacalan53komalikmittekliksesi = Mathf.Pow(2f, koma / 53f);
-        return su20komacalan53komalikmittekliksesi;
+        return Mathf.Pow(2f, koma / 53f);
     }
 	
 }
