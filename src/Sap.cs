@@ -362,7 +362,7 @@ public class Sap : MonoBehaviour {
 				processHit(touch.position);
 			}
 			if (touch.phase == TouchPhase.Moved) {
-				processRepetedHit(touch.position);
+				processRepeatedHit(touch.position);
 			}
 		}
 	}
@@ -373,7 +373,7 @@ public class Sap : MonoBehaviour {
 	/// Moving touches on the open-string side play each newly crossed string at koma 0; touches
 	/// left of the boundary are ignored.
 	/// </summary>
-	void processRepetedHit(Vector3 hit){
+	void processRepeatedHit(Vector3 hit){
 		int i=0;
 		if(hit.x<Camera.main.WorldToScreenPoint(bosTelLine.position).x){
 			return;
@@ -489,9 +489,9 @@ public class Sap : MonoBehaviour {
 		GetComponent<StringVibration>().shake(tel);
 		// Requires at least as many AudioSources on this object as strings; tel indexes them
 		// directly.
-		AudioSource[] virtualP = GetComponents<AudioSource>();
-		virtualP[tel].pitch = pitch;
-		virtualP[tel].Play();
-		return virtualP[tel];
+		AudioSource[] sources = GetComponents<AudioSource>();
+		sources[tel].pitch = pitch;
+		sources[tel].Play();
+		return sources[tel];
 	}
 }
