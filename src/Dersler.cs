@@ -29,7 +29,7 @@ public class Dersler : MonoBehaviour
 	
 	void Start(){
 		// Play stays disabled until a song has been loaded through closeDerslerList(true).
-		playBut.GetComponent<UIButton> ().isEnabled = false;
+		playBut.isEnabled = false;
 	}
 
 	public void activateMenu ()

@@ -188,7 +188,7 @@ public class Menu1 : MonoBehaviour
 				//if transtpozing add to prefs
 				if(SceneManager.isPro){
 					PlayerPrefs.SetInt("transpoze",Note.playingNoteValue);
-					SceneManager.gav.LogEvent("Settings","Set","Transpose",(long)Note.playingNoteValue);
+					SceneManager.gav.LogEvent("Settings","Set","Transpose",Note.playingNoteValue);
 				}else{
 					MessageDialog.create(string.Empty,Localization.Get("onlypro"));
 					Note.playingNoteValue = 0;

@@ -222,7 +222,7 @@ public class SceneManager : MonoBehaviour,StartApp.StartAppWrapper.AdEventListen
 		startMenu.GetComponent<TweenPosition>().PlayForward();
 		startMenu.GetComponent<TweenAlpha>().PlayForward();
 		// Fades out menu music over 3.5 s only if music is on and no fade is already running.
-		if(musicTogleBut.value==false&&!Prime31.GoKitLite.GoKitLite.instance.isTweenActive(sceneMusicTween)){
+		if(musicTogleBut.value==false&&!GoKitLite.instance.isTweenActive(sceneMusicTween)){
 			GoKitLite.Tween to = GoKitLite.instance.customAction(transform,3.5f,(trans,t)=>{
 				// Skips the fade if the player has already gone back to the start menu, where the
 				// music keeps playing.
